@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Class_StatusDialog
+{
+	public string[] CHI_Dialog;
+	public string[] ENG_Dialog;
+}

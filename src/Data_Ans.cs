@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Data_Ans {
+	public string Answer;
+	public int Status;
+}
