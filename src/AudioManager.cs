@@ -157,7 +157,7 @@ public class AudioManager : MonoBehaviour
     }
 
     // 一発鳴らしたい音を鳴らす
-    public void playSoundOneShot(AudioClip clip, float volume, float pitch, float interval = 0.01f, bool is_duck = false)
+    public void playSoundOneShot(AudioClip clip, float volume = 1f, float pitch = 1f, float interval = 0.01f, bool is_duck = false)
     {
         // A clip played less than interval seconds ago is dropped, and a dropped call does not
         // move its timestamp. Example: with interval 0.01 and a play at 2.000, a call at 2.004
@@ -197,7 +197,7 @@ public class AudioManager : MonoBehaviour
     }
 
     // 一発鳴らしたい音をクリップ名で鳴らす
-    public void playSoundOneShot(string clip_path, float volume, float pitch, float interval = 0.01f, bool is_duck = false)
+    public void playSoundOneShot(string clip_path, float volume = 1f, float pitch = 1f, float interval = 0.01f, bool is_duck = false)
     {
         StartCoroutine(_playSoundOneShot(clip_path, volume, pitch, interval, is_duck));
     }

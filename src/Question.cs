@@ -277,7 +277,7 @@ public class Question : MonoBehaviour {
 		return tempPool;
 	}
 	// 依類別回傳單字池
-	public static List<string> Pool_Vocab_Type(int _type,int _category){
+	public static List<string> Pool_Vocab_Type(int _type,int _category = 0){
 		tempPool = new List<string> ();
 		List<dVocab> tempVocab = Vocab.GetSameType (_type, _category);
 		for (int i = 0; i < tempVocab.Count; i++) {
