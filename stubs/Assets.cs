@@ -262,10 +262,12 @@ namespace UnityEngine.Audio
 		readonly Dictionary<string, float> mParams = new Dictionary<string, float>();
 		public AudioMixerSnapshot current { get; internal set; }
 
-		/// <summary>The player's part: the snapshots a mixer asset holds.</summary>
+		/// <summary>The player's part: the snapshots a mixer asset holds; the first is the current one.</summary>
 		public AudioMixerSnapshot AddSnapshot(string name)
 		{
-			return mSnapshots[name] = new AudioMixerSnapshot { name = name, audioMixer = this };
+			AudioMixerSnapshot snapshot = mSnapshots[name] = new AudioMixerSnapshot { name = name, audioMixer = this };
+			if (current == null) current = snapshot;
+			return snapshot;
 		}
 
 		public AudioMixerSnapshot FindSnapshot(string name)

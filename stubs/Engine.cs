@@ -123,6 +123,10 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>() { return mComps.Where(c => !c.mDestroyed).OfType<T>().ToArray(); }
+
+		public SceneManagement.Scene scene { get { return new SceneManagement.Scene { name = mTransform.root.mGo.mScene }; } }
+
 		public T GetComponentInChildren<T>()
 		{
 			T own = GetComponent<T>();
