@@ -29,7 +29,7 @@ public class Player
 	{
 		string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return true;
-		try { return Run(words[0], words.Skip(1).ToArray(), line.Trim()); }
+		try { return Run(words[0], words.Skip(1).ToArray(), line.TrimStart()); }
 		catch (FormatException) { Console.WriteLine("? " + Help); }
 		catch (IndexOutOfRangeException) { Console.WriteLine("? " + Help); }
 		return true;
@@ -73,8 +73,8 @@ public class Player
 			case "type":
 				UIInput input = target.GetComponent<UIInput>();
 				if (input == null) { Console.WriteLine("? no input at " + args[0]); break; }
-				int start = line.IndexOf(args[0], line.IndexOf(' ')) + args[0].Length;
-				input.value = line.Substring(start).Trim();
+				int start = line.IndexOf(args[0], line.IndexOf(' ')) + args[0].Length + 1;
+				input.value = start < line.Length ? line.Substring(start) : "";
 				break;
 			case "color":
 				UIColorPicker picker = target.GetComponent<UIColorPicker>();
@@ -190,6 +190,7 @@ public class Player
 		StringBuilder sb = new StringBuilder();
 		UILabel label = go.GetComponent<UILabel>();
 		if (label != null) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+		if (label != null && label.color.ToString() != "#ffffff") sb.Append(" ").Append(label.color);
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.spriteName != "") sb.Append(" [sprite ").Append(sprite.spriteName).Append(']');
 		UITexture texture = go.GetComponent<UITexture>();

@@ -50,6 +50,7 @@ public static class SelectGame
 	{
 		EachWordForLevelSelect pick = Add<EachWordForLevelSelect>(word == "" ? "首" : word, parent.gameObject, parent.childCount * step);
 		pick.mLb = pick.gameObject.AddComponent<UILabel>();
+		pick.mLb.color = new Color32(214, 112, 157, 255);
 		Clickable(pick.gameObject, pick.Select);
 	}
 }
