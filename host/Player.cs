@@ -19,6 +19,10 @@ public class Player
 		Engine.Reset();
 		Engine.RegisterScene("Home", HomeScene.Build);
 		Engine.RegisterScene("VELNOLOR", VelnolorScene.Build);
+		Engine.RegisterScene("Game01", GameScenes.Game01);
+		Engine.RegisterScene("Game02", GameScenes.Game02);
+		Engine.RegisterScene("Game03", GameScenes.Game03);
+		Engine.RegisterScene("Examples", ExamplesScene.Build);
 		Engine.RegisterPrefab("Prefabs/SoundPlayObject", HomeScene.SoundPlayObject);
 		SceneManager.LoadScene("Home");
 		Engine.Frame();
@@ -52,7 +56,8 @@ public class Player
 				if (args.Length >= 3) at += new Vector3(Number(args[1]), Number(args[2]), 0);
 				PointAt(at, target);
 				Input.PressAnyKey();
-				target.SendMessage("OnClick");
+				Engine.Frame();
+				if (target.activeInHierarchy) target.SendMessage("OnClick");
 				break;
 			case "press":
 			case "release":
@@ -190,17 +195,14 @@ public class Player
 		StringBuilder sb = new StringBuilder();
 		UILabel label = go.GetComponent<UILabel>();
 		if (label != null) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
-		if (label != null && label.color.ToString() != "#ffffff") sb.Append(" ").Append(label.color);
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null && sprite.spriteName != "") sb.Append(" [sprite ").Append(sprite.spriteName).Append(']');
 		UITexture texture = go.GetComponent<UITexture>();
-		if (texture != null)
-		{
-			sb.Append(" [texture ").Append(texture.mainTexture ? texture.mainTexture.name : "none");
-			if (texture.color.r + texture.color.g + texture.color.b < 0.1f) sb.Append(", dark");
-			sb.Append(']');
-		}
+		if (texture != null && texture.mainTexture) sb.Append(" [texture ").Append(texture.mainTexture.name).Append(' ').Append(texture.width).Append('x').Append(texture.height).Append(']');
+		else if (texture != null) sb.Append(" [texture none]");
 		UIWidget widget = go.GetComponent<UIWidget>();
+		Color32 tint = widget != null ? (Color32)widget.color : new Color32(255, 255, 255, 255);
+		if (tint.r + tint.g + tint.b < 765) sb.Append(" #").Append(tint.r.ToString("x2")).Append(tint.g.ToString("x2")).Append(tint.b.ToString("x2"));
 		if (widget != null && widget.alpha < 1f) sb.Append(" alpha ").Append(widget.alpha.ToString("0.##", CultureInfo.InvariantCulture));
 		UIProgressBar bar = go.GetComponent<UIProgressBar>();
 		if (bar != null) sb.Append(" [bar ").Append(bar.value.ToString("0.00", CultureInfo.InvariantCulture)).Append(']');
