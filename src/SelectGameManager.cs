@@ -191,6 +191,7 @@ public class SelectGameManager : MonoBehaviour {
 		VELNOLOR_DataTransfer.Share.mIsHira = mIsHira;
 		VELNOLOR_DataTransfer.Share.mQuestion = mQuestion;
 		VELNOLOR_DataTransfer.Share.mIsVocab = mIsVocab;
+		VELNOLOR_DataTransfer.Share.isDoubleCoin = VELNOLOR_DataTransfer.Share.isDoubleTime = false;
 
 		if (VELNOLOR_DataSaving.Share.Get_DoubleCoinItem()>0) {
 			VELNOLOR_DataSaving.Share.UseOne_DoubleCoinItem();
