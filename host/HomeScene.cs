@@ -34,8 +34,8 @@ public static class HomeScene
 		info.mNameLb = Label("Name", info.gameObject, "", -350);
 		info.mLvLb = Label("Level", info.gameObject, "", -150);
 		CustomBar exp = Add<CustomBar>("Exp", info.gameObject, 100);
-		exp.mBar = Bar<UIProgressBar>("Bar", exp.gameObject);
-		exp.predictBar = Bar<UIProgressBar>("Predict", exp.gameObject);
+		exp.mBar = Add<UIProgressBar>("Bar", exp.gameObject);
+		exp.predictBar = Add<UIProgressBar>("Predict", exp.gameObject);
 		exp.valueLb = Label("Value", exp.gameObject);
 		exp.addValueLb = Label("Add", exp.gameObject, "", 0, -40);
 		EventDelegate.Add(exp.actionWhenLevelUp, info.LevelUp);
@@ -85,7 +85,7 @@ public static class HomeScene
 		Clickable(pet.mPetTxt.gameObject, pet.ClickPet);
 		pet.mPetNameLb = Label("Name", petObj, "", 0, 450);
 		pet.mEnergyBar = Add<EnergyBar>("Energy", petObj, 0, 380);
-		pet.mEnergyBar.mBar = Bar<UISlider>("Bar", pet.mEnergyBar.gameObject);
+		pet.mEnergyBar.mBar = Add<UISlider>("Bar", pet.mEnergyBar.gameObject);
 		GameObject hungry = Obj("HungryRemain", petObj, 0, 320);
 		pet.nextHungryTimeLb = Label("Time", hungry);
 		pet.QuestionObj = Obj("Question", petObj);

@@ -169,10 +169,11 @@ public class Player
 	{
 		StringBuilder sb = new StringBuilder();
 		string scene = null;
-		foreach (GameObject root in SceneRoots())
+		List<GameObject> roots = SceneRoots().ToList();
+		foreach (GameObject root in roots)
 		{
 			if (root.scene.name != scene) sb.AppendLine("[" + (scene = root.scene.name) + "]");
-			ShowTree(root, NameOf(root, SceneRoots()), 0, sb);
+			ShowTree(root, NameOf(root, roots), 0, sb);
 		}
 		Console.Write(sb.ToString());
 	}

@@ -30,11 +30,6 @@ public static class Ui
 		return s;
 	}
 
-	public static T Bar<T>(string name, GameObject parent, float x = 0, float y = 0) where T : UIProgressBar
-	{
-		return Add<T>(name, parent, x, y);
-	}
-
 	/// <summary>Makes the object a button: a collider, a UIButton whose onClick calls the handler, the click sound.</summary>
 	public static GameObject Clickable(GameObject go, EventDelegate.Callback onClick)
 	{

@@ -433,14 +433,6 @@ namespace UnityEngine
 			if (!additive) SceneManagement.SceneManager.ChangedActive(previous, scene);
 		}
 
-		internal static void WakeTree(GameObject go)
-		{
-			if (!go || !go.activeInHierarchy) return;
-			foreach (Component c in go.mComps.ToArray())
-				if (c is MonoBehaviour mb && !mb.mAwoken && !mb.mDestroyed && go.activeInHierarchy) Wake(mb);
-			foreach (Transform child in go.transform.mChildren.ToArray()) WakeTree(child.mGo);
-		}
-
 		internal static void Wake(MonoBehaviour mb)
 		{
 			mb.mAwoken = true;
@@ -453,7 +445,7 @@ namespace UnityEngine
 			if (go.mPrefab || sHoldWake) return;
 			if (nowActive)
 			{
-				if (sLoading == null) WakeOrEnable(go);
+				if (sLoading == null) WakeTree(go);
 				return;
 			}
 			foreach (Component c in go.mComps.ToArray())
@@ -462,7 +454,8 @@ namespace UnityEngine
 				if (child.mGo.mActive) ActiveChanged(child.mGo, false);
 		}
 
-		static void WakeOrEnable(GameObject go)
+		/// <summary>Wakes the active part of the tree, or enables what was awake already.</summary>
+		internal static void WakeTree(GameObject go)
 		{
 			foreach (Component c in go.mComps.ToArray())
 			{
@@ -471,7 +464,7 @@ namespace UnityEngine
 				else if (mb.enabled) Call(mb, "OnEnable");
 			}
 			foreach (Transform child in go.transform.mChildren.ToArray())
-				if (child.mGo.activeInHierarchy) WakeOrEnable(child.mGo);
+				if (child.mGo.activeInHierarchy) WakeTree(child.mGo);
 		}
 
 		/// <summary>An object that leaves the hierarchy's active part, or is destroyed, stops its routines.</summary>
