@@ -24,7 +24,7 @@ public class CreatePlayerManager : MonoBehaviour {
 		PlayerInfo.Share.plyInfo.PLY_CreateDate = System.DateTime.Today;
 		PlayerInfo.Share.plyInfo.PLY_LastLoginDate = System.DateTime.Today;
 		PlayerInfo.Share.plyInfo.PLY_ContinLogin = 1;
-		PlayerInfo.Share.AddPet (101,"ああ小白免");
+		PlayerInfo.Share.AddPet (101,"ああ小白兔");
 
 		VELNOLOR_DataSaving.Share.StartLoadData ();
 	}

@@ -70,7 +70,7 @@ public class CustomBar : MonoBehaviour {
     }
 
     public void UpdateBar(int _addedVal, float delayStart = 0f) {
-        if (_addedVal <= 0) {
+        if (_addedVal <= 0 || currentVal >= combineMaxVal) {
             if (_addedVal < 0) {
                 Debug.Log("cannot smaller than 0");
             }

@@ -71,9 +71,7 @@ public class EachShopItem : MonoBehaviour {
 		}
 		
 		VELNOLOR_PopUpPanel.Share.XCustomYesNo("確認購買", "你已擁有了牠了，仍要確定購買[" + mShopItem.SHP_ItemName + mShopItem.SHP_TypeName+ "]嗎？", new EventDelegate(()=>{
-			this.AddItem();
-			
-			if(mShopItem.SHP_ItemType == 1){
+			if(this.AddItem() && mShopItem.SHP_ItemType == 1){
 				mDisableObj.SetActive(true);
 			}
 		}));
@@ -81,18 +79,16 @@ public class EachShopItem : MonoBehaviour {
 	
 	public void ClickSelf(){
 		VELNOLOR_PopUpPanel.Share.XCustomYesNo("確認購買", "是否確定購買[" + mShopItem.SHP_ItemName + mShopItem.SHP_TypeName+ "]？", new EventDelegate(()=>{
-			this.AddItem();
-			
-			if(mShopItem.SHP_ItemType == 1){
+			if(this.AddItem() && mShopItem.SHP_ItemType == 1){
 				mDisableObj.SetActive(true);
 			}
 		}));
 	}
 	
-	private void AddItem(){
+	private bool AddItem(){
 		if(PlayerInfo.Share.plyInfo.PLY_Money < mShopItem.SHP_Price){
 			VELNOLOR_PopUpPanel.Share.XCustomOK("無法購買", "你的金錢不足" + mShopItem.SHP_Price +"，無法購買此商品", null);
-			return;
+			return false;
 		}
 		
 		if(mShopItem.SHP_ItemType == 1){
@@ -117,7 +113,7 @@ public class EachShopItem : MonoBehaviour {
 					temp.ITM_Word = isHiraWord? sameColWord[i].JAP_H: sameColWord[i].JAP_K;
 					temp.ITM_Count = 1;
 				
-					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count);
+					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count, true);
 				}
 			}else{					// get same vocab, with the same type, difficulty
 				Data_Item temp;
@@ -128,7 +124,7 @@ public class EachShopItem : MonoBehaviour {
 					temp.ITM_Word = sameColWord[i].JAP;		// the vocab  jap string always only have 1 -> no need to check if hira or kata
 					temp.ITM_Count = 1;
 				
-					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count);
+					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count, true);
 				}
 			}
 		}else if(mShopItem.SHP_ItemType == 3){
@@ -143,5 +139,6 @@ public class EachShopItem : MonoBehaviour {
 		
 		EachPet.Share.ForceClosePetQuestionOrStatus();
 		HomeManager.Share.AfterAddPetReassign();
+		return true;
 	}
 }

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Diagnostics;
+using System.Linq;
 using Debug = UnityEngine.Debug;
 
 public class Game02Manager : MonoBehaviour
@@ -138,7 +139,7 @@ public class Game02Manager : MonoBehaviour
 
                 dVocab nextAns;
 
-                if (i < askedWrongPool_Vocab.Count && i < addWrongNum && askedWrongPool_Vocab.Count > 2)
+                if (i < askedWrongPool_Vocab.Count && i < addWrongNum && askedWrongPool_Vocab.Distinct().Count() > 2)
                 {
                     nextAns = askedWrongPool_Vocab[Random.Range(0, askedWrongPool_Vocab.Count)];
 
@@ -187,7 +188,7 @@ public class Game02Manager : MonoBehaviour
             {
                 dWord nextAns;
 
-                if (i < askedWrongPool_Word.Count && i < addWrongNum && askedWrongPool_Word.Count > 2)
+                if (i < askedWrongPool_Word.Count && i < addWrongNum && askedWrongPool_Word.Distinct().Count() > 2)
                 {
                     nextAns = askedWrongPool_Word[Random.Range(0, askedWrongPool_Word.Count)];
 

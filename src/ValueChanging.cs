@@ -20,6 +20,7 @@ public class ValueChanging : MonoBehaviour {
 	public void SetUpValue(int _currentVal)
 	{
 		isChanging = false;
+		addedVal = 0;
 		currentVal = (float)_currentVal;
 		valueLb.text = ((int)currentVal).ToString();
 	}

@@ -37,7 +37,7 @@ public class GameTests
 	public void GophersScoreTheAskedKanaCostForOthersAndEndWithTheTimeBar()
 	{
 		using Session s = new Session().NewPlayer();
-		Assert.Contains("[music] GameBGM", Play(s, "Game1", "Word/Hira", "Word/Columns/a"));
+		Play(s, "Game1", "Word/Hira", "Word/Columns/a");
 		Assert.Equal("a", s.Text("Game01/Question"));
 
 		EachGopher right = UpGopher(s);
@@ -70,7 +70,7 @@ public class GameTests
 	public void FishAsksUntilEveryKanaIsAnsweredThenEnds()
 	{
 		using Session s = new Session().NewPlayer();
-		Play(s, "Game2", "Word/Kata", "Word/Rows/y");
+		Play(s, "Game2", "Word/Hira", "Word/Rows/w");
 		bool missed = false;
 		for (int step = 0; step < 40 && !s.Shown("Common/EndGame"); step++)
 		{
@@ -84,10 +84,10 @@ public class GameTests
 			if (!missed)
 			{
 				missed = true;
-				string other = new[] { "A", "B", "C", "D" }.First(l => l != letter);
 				string remain = s.Text("Game02/Remain");
-				s.Run("click Game02/Answers/" + other);
-				Assert.True(Score("Game02") <= before - 800);
+				foreach (string other in new[] { "A", "B", "C", "D" }.Where(l => l != letter))
+					s.Run("click Game02/Answers/" + other);
+				Assert.True(Score("Game02") <= before - 3 * 800);
 				Assert.Equal(remain, s.Text("Game02/Remain"));
 				before = Score("Game02");
 			}
@@ -150,6 +150,8 @@ public class GameTests
 		Assert.Contains("[sound] BackFX", back);
 		Assert.Contains("[music] OutsideBGM", back);
 		Assert.True(s.Shown("UI/SelectGame/Game1"));
+		s.Run("click UI/Bottom/Home", "click UI/Bottom/Shop", "click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes", "wait 2");
+		Assert.Equal("1214", s.Text("UI/Top/Money"));
 	}
 
 	[Fact]

@@ -33,7 +33,7 @@ public class HomeTests
 		s.Run("click Common/PopUp/OK/OK", "type UI/CreatePlayer/Name 小明", "click UI/CreatePlayer/Confirm");
 		Assert.False(s.Shown("UI/CreatePlayer"));
 		Assert.Equal("小明", s.Text("UI/Top/Name"));
-		Assert.Equal("ああ小白免", s.Text("UI/Home/Pet/Name"));
+		Assert.Equal("ああ小白兔", s.Text("UI/Home/Pet/Name"));
 		Assert.Equal("1/1", s.Text("UI/Home/Count"));
 		Assert.True(File.Exists(Path.Combine(s.Dir, DataPathCenter.file_PlayerInfo)));
 	}
@@ -49,7 +49,7 @@ public class HomeTests
 		s.Restart();
 		s.Run("click UI/StartMenu/Start");
 		Assert.Equal("小明", s.Text("UI/Top/Name"));
-		Assert.Equal("ああ小白免", s.Text("UI/Home/Pet/Name"));
+		Assert.Equal("ああ小白兔", s.Text("UI/Home/Pet/Name"));
 		Assert.Equal("歡迎回來", s.Text("Common/PopUp/Title"));
 		Assert.Equal(2, PlayerInfo.Share.plyInfo.PLY_ContinLogin);
 		Assert.Equal(100, PlayerInfo.Share.plyInfo.PLY_Money);
@@ -142,13 +142,15 @@ public class HomeTests
 		using Session s = new Session().NewPlayer();
 		s.Run("menu ScriptManager AddItem");
 		FirstPet.PET_isAngrying = true;
-		s.Run("click UI/Home/Pet/Picture");
+		PlayerInfo.Share.plyInfo.PLY_Exp = PlayerInfo.Share.mExpBar.GetCombineMaxExp();
+		s.Run("click UI/Bottom/Home", "click UI/Home/Pet/Picture");
 		Assert.Equal("n", s.Text("UI/Home/Pet/Question/Text"));
 		Assert.Equal("ん", s.Text("UI/Home/Pet/Answers/Answer2/Kana"));
 		Assert.Equal("ン", s.Text("UI/Home/Pet/Answers/Answer4/Kana"));
 		Assert.False(s.Shown("UI/Home/Pet/Answers/Answer1"));
-		s.Run("click UI/Home/Pet/Answers/Answer4");
+		s.Run("click UI/Home/Pet/Answers/Answer4", "wait 0.2");
 		Assert.False(FirstPet.PET_isAngrying);
+		Assert.Equal(1f, s.Find("UI/Top/Exp/Bar").GetComponent<UIProgressBar>().value);
 		Assert.Equal(98, Count("ン"));
 		Assert.Contains(s.Text("UI/Home/Status/Text"), GameDataTable.Share.StatusDialog[7].CHI_Dialog);
 	}
@@ -161,10 +163,16 @@ public class HomeTests
 		Assert.Equal("無法購買", s.Text("Common/PopUp/Title"));
 		Assert.Equal(0, Count("あ"));
 
-		s.Run("click Common/PopUp/OK/OK", "menu UI/Top TestAddEXPMONEY", "click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes");
-		Assert.All("あかさたなはまやらわ", kana => Assert.Equal(1, Count(kana.ToString())));
+		s.Run("click Common/PopUp/OK/OK", "click UI/Shop/Pet", "click UI/Shop/Kata", "click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes");
+		Assert.Equal("無法購買", s.Text("Common/PopUp/Title"));
+		Assert.False(s.Shown("UI/Shop/Scroll/Grid/ShopItem(Clone)#1/Owned"));
+
+		s.Run("click Common/PopUp/OK/OK", "menu UI/Top TestAddEXPMONEY", "click UI/Shop/Food", "click UI/Shop/Hira");
+		for (int bought = 0; bought < 2; bought++)
+			s.Run("click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes");
+		Assert.All("あかさたなはまやらわ", kana => Assert.Equal(2, Count(kana.ToString())));
 		Assert.Equal(0, Count("い"));
-		Assert.Equal(80, PlayerInfo.Share.plyInfo.PLY_Money);
+		Assert.Equal(60, PlayerInfo.Share.plyInfo.PLY_Money);
 
 		s.Run("click UI/Shop/Item", "click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes");
 		Assert.Equal(1, VELNOLOR_DataSaving.Share.Get_DoubleCoinItem());
@@ -173,7 +181,7 @@ public class HomeTests
 		s.Run("menu UI/Top TestAddEXPMONEY", "click UI/Shop/Pet", "click UI/Shop/Kata", "click UI/Shop/Scroll/Grid/ShopItem(Clone)#1", "click Common/PopUp/YesNo/Yes");
 		Assert.Equal("アア小企鵝", PlayerInfo.Share.plyPetInfo[1].PET_Name);
 		Assert.True(s.Shown("UI/Shop/Scroll/Grid/ShopItem(Clone)#1/Owned"));
-		Assert.Equal(30, PlayerInfo.Share.plyInfo.PLY_Money);
+		Assert.Equal(10, PlayerInfo.Share.plyInfo.PLY_Money);
 
 		s.Run("click UI/Shop/Scroll/Grid/ShopItem(Clone)#1/Owned");
 		Assert.False(s.Shown("Common/PopUp"));
