@@ -208,7 +208,7 @@ public static class HomeScene
 		return full;
 	}
 
-	/// <summary>Prefabs/SoundPlayObject: a source with music, effect and ducked effect sources under it.</summary>
+	/// <summary>Prefabs/SoundPlayObject: a source with music (the outside music, looping, played on awake), effect and ducked effect sources under it.</summary>
 	public static GameObject SoundPlayObject()
 	{
 		AudioMixer mixer = new AudioMixer { name = "SoundMixer" };
@@ -218,6 +218,9 @@ public static class HomeScene
 		root.AddComponent<AudioSource>();
 		foreach (string name in new[] { "BGM", "SE", "SE_Duck" })
 			Obj(name, root).AddComponent<AudioSource>().outputAudioMixerGroup = new AudioMixerGroup { name = name, audioMixer = mixer };
+		AudioSource music = root.transform.GetChild(0).GetComponent<AudioSource>();
+		music.clip = Clip("OutsideBGM");
+		music.loop = true;
 		return root;
 	}
 }

@@ -74,6 +74,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
+		public bool playOnAwake = true;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public int priority = 128;

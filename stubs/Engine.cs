@@ -459,6 +459,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.mComps.ToArray())
 			{
+				if (c is AudioSource source && source.playOnAwake && source.enabled) source.Play();
 				if (!(c is MonoBehaviour mb) || mb.mDestroyed || !go.activeInHierarchy) continue;
 				if (!mb.mAwoken) Wake(mb);
 				else if (mb.enabled) Call(mb, "OnEnable");

@@ -12,14 +12,14 @@ public class AudioTests
 	}
 
 	[Fact]
-	public void MusicSwitchesWithAFadeAndStops()
+	public void OutsideMusicPlaysFromTheStartAndAGameFadesItIntoItsOwn()
 	{
-		using Session s = new Session();
-		AudioManager.share.changeBGM(BGMManager.Share.GameBGM, true);
-		Assert.Contains("[music] GameBGM (loop)", s.Run("wait 0.1"));
-		AudioManager.share.changeBGM(BGMManager.Share.OutsideBGM, true);
-		Assert.Equal("BGM_FadeOut", s.Run("wait 0.1") == "" ? Mixer(s).current.name : "played too soon");
-		Assert.Contains("[music] OutsideBGM (loop)", s.Run("wait 0.4"));
+		using Session s = new Session(settle: false);
+		Assert.Single(Regex.Matches(s.Run("wait 0.5"), @"\[music\] OutsideBGM \(loop\)"));
+		s.NewPlayer().Run("click UI/Bottom/Game", "click UI/SelectGame/Word/Columns/a", "click UI/SelectGame/Game1", "click UI/SelectGame/Level/Confirm");
+		Assert.DoesNotContain("[music]", s.Run("wait 0.1"));
+		Assert.Equal("BGM_FadeOut", Mixer(s).current.name);
+		Assert.Contains("[music] GameBGM (loop)", s.Run("wait 0.4"));
 		Assert.Equal("BGM_Normal", Mixer(s).current.name);
 		AudioManager.share.stopBGM();
 		s.Run("wait 0.05");
