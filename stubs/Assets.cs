@@ -67,7 +67,6 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 size = new Vector3(100, 100, 0);
 	}
 
 	public class AudioSource : Behaviour
@@ -101,7 +100,6 @@ namespace UnityEngine
 		internal int mDoneFrame;
 		internal AsyncOperation(int doneFrame) { mDoneFrame = doneFrame; }
 		public bool isDone { get { return Engine.frameCount >= mDoneFrame; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public int priority { get; set; }
 	}
 
@@ -122,7 +120,6 @@ namespace UnityEngine
 		internal static void ClearCache() { sCache.Clear(); }
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
 		public static Object Load(string path, Type type)
 		{
@@ -146,7 +143,6 @@ namespace UnityEngine
 			return sCache[key] = asset;
 		}
 
-		public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
 		public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
 		public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest(path, type); }
 	}
@@ -221,9 +217,6 @@ namespace UnityEngine
 		}
 
 		public override bool keepWaiting { get { return !mTask.IsCompleted; } }
-		public bool isDone { get { return mTask.IsCompleted; } }
-		public string error { get { return mTask.IsFaulted ? mTask.Exception.InnerException.Message : null; } }
-		public byte[] bytes { get { return mTask.IsCompletedSuccessfully ? mTask.Result : new byte[0]; } }
 		public Texture2D texture { get { return mTask.IsCompletedSuccessfully ? Texture2D.FromImage(mTask.Result, mUrl) : null; } }
 		public void Dispose() { }
 	}
@@ -248,7 +241,6 @@ namespace UnityEngine.SceneManagement
 			activeSceneChanged?.Invoke(new Scene { name = previous }, new Scene { name = current });
 		}
 
-		public static Scene GetActiveScene() { return new Scene { name = Engine.activeScene }; }
 		public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) { Engine.Queue(name, false, mode == LoadSceneMode.Additive); }
 		public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) { return Engine.Queue(name, false, mode == LoadSceneMode.Additive); }
 		public static AsyncOperation UnloadSceneAsync(string name) { return Engine.Queue(name, true, false); }
@@ -260,7 +252,6 @@ namespace UnityEngine.Audio
 	public class AudioMixer : Object
 	{
 		readonly Dictionary<string, AudioMixerSnapshot> mSnapshots = new Dictionary<string, AudioMixerSnapshot>();
-		readonly Dictionary<string, float> mParams = new Dictionary<string, float>();
 		public AudioMixerSnapshot current { get; internal set; }
 
 		/// <summary>The player's part: the snapshots a mixer asset holds; the first is the current one.</summary>
@@ -286,8 +277,7 @@ namespace UnityEngine.Audio
 			if (best >= 0) current = snapshots[best];
 		}
 
-		public bool SetFloat(string name, float value) { mParams[name] = value; return true; }
-		public bool GetFloat(string name, out float value) { return mParams.TryGetValue(name, out value); }
+		public bool SetFloat(string name, float value) { return true; }
 	}
 
 	public class AudioMixerSnapshot : Object

@@ -55,7 +55,6 @@ namespace UnityEngine
 		public override string name { get { return mGo.name; } set { mGo.name = value; } }
 		public T GetComponent<T>() { return mGo.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() { return mGo.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName, object arg = null) { mGo.SendMessage(methodName, arg); }
 		internal override void DestroyNow()
 		{
 			if (this is MonoBehaviour mb) Engine.Teardown(mb, mGo.activeInHierarchy);
@@ -98,7 +97,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return mTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return mActive; } }
 		public bool activeInHierarchy
 		{

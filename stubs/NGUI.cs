@@ -150,7 +150,6 @@ public class UIScrollView : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	public bool isEnabled
@@ -160,26 +159,17 @@ public class UIButton : MonoBehaviour
 			Collider col = GetComponent<Collider>();
 			return enabled && (col == null || col.enabled);
 		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null) col.enabled = value;
-			else enabled = value;
-		}
 	}
 
 	void OnClick()
 	{
 		if (!isEnabled) return;
-		current = this;
 		EventDelegate.Execute(onClick);
-		current = null;
 	}
 }
 
 public class UIEventTrigger : MonoBehaviour
 {
-	public static UIEventTrigger current;
 	public List<EventDelegate> onHoverOver = new List<EventDelegate>();
 	public List<EventDelegate> onHoverOut = new List<EventDelegate>();
 	public List<EventDelegate> onPress = new List<EventDelegate>();
@@ -188,12 +178,7 @@ public class UIEventTrigger : MonoBehaviour
 	public List<EventDelegate> onDeselect = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
-	void Run(List<EventDelegate> list)
-	{
-		current = this;
-		EventDelegate.Execute(list);
-		current = null;
-	}
+	void Run(List<EventDelegate> list) { EventDelegate.Execute(list); }
 
 	void OnHover(bool isOver) { Run(isOver ? onHoverOver : onHoverOut); }
 	void OnPress(bool pressed) { Run(pressed ? onPress : onRelease); }
@@ -204,7 +189,6 @@ public class UIEventTrigger : MonoBehaviour
 /// <summary>Moves localPosition from `from` to `to` over `duration`, after `delay`, then runs onFinished.</summary>
 public class TweenPosition : MonoBehaviour
 {
-	public static TweenPosition current;
 	public Vector3 from;
 	public Vector3 to;
 	public float delay;
@@ -250,9 +234,7 @@ public class TweenPosition : MonoBehaviour
 		if (mDirection > 0 ? mFactor >= 1f : mFactor <= 0f)
 		{
 			enabled = false;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = null;
 		}
 	}
 }

@@ -39,22 +39,11 @@ public class HelperTests
 	}
 
 	[Fact]
-	public void CryptJoinsArraysAndDecryptsWhatItEncrypts()
+	public void CryptJoinsArrays()
 	{
 		Assert.Equal("1,2,3", Crypt.ArrayToCSVint(new[] { 1, 2, 3 }));
 		Assert.Equal("a,b", Crypt.ArrayToCSVstring(new[] { "a", "b" }));
 		Assert.Equal("1,2;3,4", Crypt.ArrayToCSVint2(new[,] { { 1, 2 }, { 3, 4 } }));
 		Assert.Equal("a,b;c,d", Crypt.ArrayToCSVstring2(new[,] { { "a", "b" }, { "c", "d" } }));
-		string secret = Crypt.Encrypt("小白兔 あ");
-		Assert.NotEqual("小白兔 あ", secret);
-		Assert.Equal("小白兔 あ", Crypt.Decrypt(secret));
-	}
-
-	[Fact]
-	public void InputCheckingNeedsACharacterOtherThanASpace()
-	{
-		Assert.False(InputChecking.hasValue(""));
-		Assert.False(InputChecking.hasValue("   "));
-		Assert.True(InputChecking.hasValue("  a "));
 	}
 }

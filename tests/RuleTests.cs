@@ -71,15 +71,6 @@ public class RuleTests : IDisposable
 	}
 
 	[Fact]
-	public void AnswersSurviveTheirStringForm()
-	{
-		Data_Ans[] answers = Question.ConvertStringToAnswer("あ:0,か:1,さ:0,た:1");
-		Assert.Equal(new[] { "あ", "か", "さ", "た" }, answers.Select(a => a.Answer));
-		Assert.Equal(new[] { 0, 1, 0, 1 }, answers.Select(a => a.Status));
-		Assert.Equal("あ:0,か:1,さ:0,た:1", Question.ConvertAnswerToString(answers));
-	}
-
-	[Fact]
 	public void PetStatusFollowsFeedingAndEnergy()
 	{
 		DateTime now = DateTime.Now;

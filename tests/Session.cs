@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 /// <summary>A game started as `dotnet run --project host` starts it, in a save folder of its own.</summary>
 public class Session : IDisposable
@@ -19,13 +20,14 @@ public class Session : IDisposable
 		if (settle) Run("wait 0.5");
 	}
 
-	/// <summary>Carries out the commands, a frame after each, and returns what they printed.</summary>
+	/// <summary>Carries out the commands, a frame after each, and returns what they printed; fails when a script threw.</summary>
 	public string Run(params string[] commands)
 	{
 		foreach (string command in commands)
 		{
 			mPlayer.Execute(command);
 			Engine.Frame();
+			Assert.Empty(Engine.Errors);
 		}
 		string all = mOut.ToString();
 		string printed = all.Substring(mRead);
