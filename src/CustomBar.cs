@@ -44,6 +44,8 @@ public class CustomBar : MonoBehaviour {
     private bool CurveIsCombined;
 
     public void SetUpBar(int[] _curve, int _currentVal, bool CurveIsCombined = false) {
+        isChanging = false;
+        addedVal = 0;
         if (CurveIsCombined) {
             curve = ConvertToNormalCurve(_curve);
         } else {

@@ -66,8 +66,9 @@ public class HomeTests
 		Assert.Equal(0f, s.Find("UI/Home/Pet/Energy/Bar").GetComponent<UISlider>().value);
 		Assert.False(s.Shown("UI/Home/Left") || s.Shown("UI/Home/Right"));
 		s.Run("menu UI/Top TestAddEXPMONEY", "click UI/Bottom/Shop", "click UI/Shop/Pet", "click UI/Shop/Kata",
-			"click UI/Shop/Scroll/Grid/ShopItem(Clone)#2", "click Common/PopUp/YesNo/Yes", "click UI/Bottom/Home");
+			"click UI/Shop/Scroll/Grid/ShopItem(Clone)#2", "click Common/PopUp/YesNo/Yes", "click UI/Bottom/Home", "wait 3");
 		Assert.Equal("1/2", s.Text("UI/Home/Count"));
+		Assert.Equal(1f, s.Find("UI/Top/Exp/Bar").GetComponent<UIProgressBar>().value);
 		s.Run("click UI/Home/Right");
 		Assert.Equal("2/2", s.Text("UI/Home/Count"));
 		Assert.Equal("イイ小企鵝", s.Text("UI/Home/Pet/Name"));
