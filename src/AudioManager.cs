@@ -104,7 +104,7 @@ public class AudioManager : MonoBehaviour
 
             // The prefab must hold the BGM, SE and ducked SE sources as children 0, 1 and 2, in
             // that order.
-            GameObject temp = Instantiate(request.asset, this.transform) as GameObject;
+            GameObject temp = request.asset ? Instantiate(request.asset, this.transform) as GameObject : null;
             if (temp)
             {
                 sound_play_object = temp.GetComponent<AudioSource>();
@@ -243,6 +243,7 @@ public class AudioManager : MonoBehaviour
             yield return null;
             clip = cache[clip_path];
             playSoundOneShot(clip, volume, pitch, interval, is_duck);
+            yield break;
         }
         // 初めてロードする音
         else
@@ -262,7 +263,7 @@ public class AudioManager : MonoBehaviour
             }
             // Because a failed load stays in the cache as null, later calls for this path skip
             // loading and play nothing.
-            cache.Add(clip_path, clip);
+            cache[clip_path] = clip;
             // The request is removed only after the cache entry exists, so a waiting call always
             // finds the clip in cache.
             cache_request.Remove(clip_path);
@@ -321,7 +322,7 @@ public class AudioManager : MonoBehaviour
             {
                 clip = (AudioClip)request.asset;
             }
-            cache.Add(clip_path, clip);
+            cache[clip_path] = clip;
         }
     }
 

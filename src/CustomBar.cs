@@ -82,7 +82,7 @@ public class CustomBar : MonoBehaviour {
         }
 
         // Adds to any gain still pending, capped so the target never passes the curve total.
-        addedVal += Mathf.Clamp(_addedVal, 0f, combineMaxVal - currentVal);
+        addedVal = Mathf.Clamp(addedVal + _addedVal, 0f, combineMaxVal - currentVal);
         startVal = currentVal;
         finalTarVal = currentVal + addedVal;
         // Resumes from the fraction already shown, since time drives the lerp in Update.
@@ -229,7 +229,7 @@ public class CustomBar : MonoBehaviour {
         int exp = 0;
         int nxtLv = 1;
         if (curExp <= 0) {
-            return 1;
+            return 0;
         }
         while (exp <= curExp) {
             nxtLv++;

@@ -26,7 +26,7 @@ public class EachAnsBtn : MonoBehaviour {
 		if(isVocab){
 			ansLb.text = EachPet.Share.allAnsData [mIndex].Answer;
 			mVocab = Vocab.GetVocab (EachPet.Share.allAnsData [mIndex].Answer);
-			tipsLb.text = mVocab.Meaning_CHI;
+			tipsLb.text = GameDataTable.isEnglish ? mVocab.Meaning_ENG : mVocab.Meaning_CHI;
 		}else{
 			ansLb.text = EachPet.Share.allAnsData [mIndex].Answer;
 			mWord = Word.GetWord (ansLb.text);

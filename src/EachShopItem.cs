@@ -99,7 +99,7 @@ public class EachShopItem : MonoBehaviour {
 			}else if(compareObj.IPET_Type == 2){
 				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord + mShopItem.SHP_SptWord+"小企鵝");
 			}else if(compareObj.IPET_Type == 3){
-				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord +"北極熊");
+				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord + mShopItem.SHP_SptWord +"北極熊");
 			}
 		}else if(mShopItem.SHP_ItemType == 2){
 			

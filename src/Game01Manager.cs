@@ -88,7 +88,7 @@ public class Game01Manager : MonoBehaviour
 
         }
 
-        if (VELNOLOR_DataTransfer.Share.isDoubleTime)
+        if (VELNOLOR_DataTransfer.Share && VELNOLOR_DataTransfer.Share.isDoubleTime)
         {
             mGameMinutes = mGameMinutes * 2f;
         }

@@ -161,7 +161,7 @@ public class Game03Manager : MonoBehaviour {
 		}
 
 
-		if (VELNOLOR_DataTransfer.Share.isDoubleTime)
+		if (VELNOLOR_DataTransfer.Share && VELNOLOR_DataTransfer.Share.isDoubleTime)
 			mGameMinutes = mGameMinutes * 2;
 
 		pairGrid.Reposition ();

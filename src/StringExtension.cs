@@ -272,7 +272,7 @@ public static class StringExtension
         for (int i = 0; i < len; ++i)
         {
             string needle = "{" + i + "}";
-            while (s.IndexOf(needle) != -1)
+            if (s.IndexOf(needle) != -1)
             {
                 s = s.Replace(needle, parameters[i].ToString());
             }

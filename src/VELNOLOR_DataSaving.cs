@@ -68,6 +68,8 @@ public class VELNOLOR_DataSaving : MonoBehaviour {
 		{	// 連續登入更新
 			PlayerInfo.Share.plyInfo.PLY_ContinLogin++;
 		}
+		else if (PlayerInfo.Share.plyInfo.PLY_LastLoginDate.Date < DateTime.Today)
+			PlayerInfo.Share.plyInfo.PLY_ContinLogin = 1;
 		if ((DateTime.Now - PlayerInfo.Share.plyInfo.PLY_LastLoginDate).TotalHours >= 24)
 			VELNOLOR_PopUpPanel.Share.XCustomOK("歡迎回來", "你已經超過一整天沒登入了，寵物們很掛念你呢！", null);
 

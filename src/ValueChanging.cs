@@ -58,7 +58,7 @@ public class ValueChanging : MonoBehaviour {
 		currentVal = Mathf.Lerp(startVal, finalTarVal, time);
 		addedVal -= currentVal - oldCurrentVal;
 		
-		if (currentVal >= finalTarVal && startVal < finalTarVal || currentVal <= finalTarVal && startVal > finalTarVal)
+		if (startVal == finalTarVal || currentVal >= finalTarVal && startVal < finalTarVal || currentVal <= finalTarVal && startVal > finalTarVal)
 		{
 			isChanging = false;
 			currentVal = finalTarVal;

@@ -597,7 +597,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original, Transform parent)
 		{
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (!source) return null;
+			if (!source) throw new ArgumentException("Instantiate was given no object to copy");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			bool hold = sHoldWake;
 			sHoldWake = true;

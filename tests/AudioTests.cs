@@ -52,6 +52,16 @@ public class AudioTests
 
 		audio.playSoundOneShotTry("Sounds/none", "Sounds/pronounce/word/ku", 1f, 1f);
 		Assert.Contains("[sound] Sounds/pronounce/word/ku", s.Run("wait 0.1"));
+		audio.PreLoadClip("Sounds/pronounce/word/ke");
+		audio.playSoundOneShot("Sounds/pronounce/word/ke");
+		Assert.Contains("word/ke", s.Run("wait 0.05"));
+
+		// With no sound prefab registered, the manager turns itself off and its plays end.
+		Engine.Reset();
+		audio = new GameObject("Audio").AddComponent<AudioManager>();
+		audio.playSoundOneShot("Sounds/pronounce/word/ko");
+		Assert.Equal("", s.Run("wait 0.05"));
+		Assert.False(audio.enabled);
 	}
 
 	[Fact]

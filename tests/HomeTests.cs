@@ -56,6 +56,11 @@ public class HomeTests
 		Assert.Equal(99, Count("あ"));
 		Assert.Contains("か", VELNOLOR_DataSaving.Share.WrongAnsRecord);
 		Assert.Contains(PlayerInfo.Share.plyIllustrator, i => i.ILL_PetID == 101 && i.ILL_Status == (int)PetStatus.Hungry);
+		PlayerInfo.Share.plyInfo.PLY_LastLoginDate = DateTime.Now.AddDays(-3);
+		VELNOLOR_DataSaving.Share.Save_PlayerData();
+		s.Restart();
+		s.Run("click UI/StartMenu/Start");
+		Assert.Equal(1, PlayerInfo.Share.plyInfo.PLY_ContinLogin);
 	}
 
 	[Fact]
@@ -259,11 +264,17 @@ public class HomeTests
 	public void EditorMenusAddItemsCoinsAndEnergyAndDeleteTheSave()
 	{
 		using Session s = new Session().NewPlayer();
-		s.Run("menu ScriptManager AddItem", "menu UI/Top TestAddEXPMONEY", "menu UI/Home/Pet/Energy TestAdd", "wait 0.6");
+		s.Run("menu ScriptManager AddItem", "menu UI/Top TestAddEXPMONEY", "menu UI/Top TestAddEXPMONEY", "menu UI/Home/Pet/Energy TestAdd", "wait 0.6");
 		Assert.Equal(99, Count("ン"));
-		Assert.Equal(100, PlayerInfo.Share.plyInfo.PLY_Money);
-		Assert.Equal(4300, PlayerInfo.Share.plyInfo.PLY_Exp);
+		Assert.Equal(200, PlayerInfo.Share.plyInfo.PLY_Money);
+		Assert.Equal(8600, PlayerInfo.Share.plyInfo.PLY_Exp);
 		Assert.Equal(4f / 12, s.Find("UI/Home/Pet/Energy/Bar").GetComponent<UISlider>().value, 2);
+		s.Run("wait 3");
+		Assert.Equal("+0", s.Text("UI/Top/Exp/Add"));
+		PlayerInfo.Share.UpdateMoney(50);
+		PlayerInfo.Share.UpdateMoney(-50);
+		s.Run("wait 0.1");
+		Assert.Equal("200", s.Text("UI/Top/Money"));
 		s.Run("menu VELNOLOR DeleteAll");
 		Assert.False(File.Exists(Path.Combine(s.Dir, DataPathCenter.file_PlayerInfo)));
 		s.Run("menu ScriptManager DeleteAll", "wait 0.5", "click UI/StartMenu/Start");
