@@ -130,7 +130,7 @@ public class AudioManager : MonoBehaviour
 
     public void stopBGM()
     {
-        StartCoroutine(stopBGM1());
+        StartCoroutine(_stopBGM());
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ public class AudioManager : MonoBehaviour
     /// snapshot over half a second. The source keeps playing and only the mixer changes; changeBGM
     /// later brings back "BGM_Normal".
     /// </summary>
-    IEnumerator stopBGM1()
+    IEnumerator _stopBGM()
     {
         yield return null;
         while (BGM_play_object == null && enabled)
@@ -363,10 +363,10 @@ public class AudioManager : MonoBehaviour
     // BGMを切り替えて再度流す
     public void changeBGM(AudioClip clip, bool is_loop)
     {
-        StartCoroutine(changeBGM2(clip, is_loop));
+        StartCoroutine(_changeBGM(clip, is_loop));
     }
 
-    IEnumerator changeBGM2(AudioClip in_clip, bool is_loop)
+    IEnumerator _changeBGM(AudioClip clip, bool is_loop)
     {
         // Waits for the BGM source, or quits if the prefab load failed.
         while (BGM_play_object == null && enabled)
@@ -395,7 +395,6 @@ public class AudioManager : MonoBehaviour
 
         // With a null clip nothing new starts, so the music stays silent after the fade above.
         BGM_play_object.loop = is_loop;
-        AudioClip clip = in_clip;
         if (BGM_play_object != null && clip != null)
         {
             BGM_play_object.clip = clip;
