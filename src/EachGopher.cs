@@ -44,14 +44,14 @@ public class EachGopher : MonoBehaviour
     #region 開局設定
     public void SetUp(int _index)
     {
-        mGopherSpt.depth  = Mathf.FloorToInt(_index / 3) * 10 + mGopherSpt.depth;
-        mAnsLb.depth      = Mathf.FloorToInt(_index / 3) * 10 + mAnsLb.depth;
-        mTipsLb.depth     = Mathf.FloorToInt(_index / 3) * 10 + mTipsLb.depth;
-        mTipsSpt.depth    = Mathf.FloorToInt(_index / 3) * 10 + mTipsSpt.depth;
-        mCorrectLb.depth  = Mathf.FloorToInt(_index / 3) * 10 + mCorrectLb.depth;
-        mCorrectBGSpt.depth   = Mathf.FloorToInt(_index / 3) * 10 + mCorrectBGSpt.depth;
-        mWrongSpt.depth   = Mathf.FloorToInt(_index / 3) * 10 + mWrongSpt.depth;
-        mCorrectSpt.depth = Mathf.FloorToInt(_index / 3) * 10 + mCorrectSpt.depth;
+        mGopherSpt.depth  = _index / 3 * 10 + mGopherSpt.depth;
+        mAnsLb.depth      = _index / 3 * 10 + mAnsLb.depth;
+        mTipsLb.depth     = _index / 3 * 10 + mTipsLb.depth;
+        mTipsSpt.depth    = _index / 3 * 10 + mTipsSpt.depth;
+        mCorrectLb.depth  = _index / 3 * 10 + mCorrectLb.depth;
+        mCorrectBGSpt.depth   = _index / 3 * 10 + mCorrectBGSpt.depth;
+        mWrongSpt.depth   = _index / 3 * 10 + mWrongSpt.depth;
+        mCorrectSpt.depth = _index / 3 * 10 + mCorrectSpt.depth;
 
         // 隱藏回初始化
         mTwnPos.ResetToBeginning();
@@ -326,7 +326,7 @@ public class EachGopher : MonoBehaviour
     public void ReleaseHideTips()
     {
         // 以免正確是玩家自己無意間按到的，所以慢一點執行這段
-        Invoke("Test", 0.01f);
+        Invoke("StopShowingTips", 0.01f);
 
         if (DelayShowTips != null)
             StopCoroutine(DelayShowTips);
@@ -335,7 +335,7 @@ public class EachGopher : MonoBehaviour
         mTipsSpt.gameObject.SetActive(false);
     }
 
-    void Test()
+    void StopShowingTips()
     {
         isShowingTips = false;
     }
