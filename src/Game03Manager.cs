@@ -108,9 +108,9 @@ public class Game03Manager : MonoBehaviour {
 				}
 
 				if (i < pairGrid.transform.childCount) {
-					pairGrid.transform.GetChild (i).GetComponent<Each03Pair> ().AssignStart (tempVocab, tempIsJap);;
+					pairGrid.transform.GetChild (i).GetComponent<Each03Pair> ().AssignStart (tempVocab, tempIsJap);
 				} else {
-					GameObject tempObj = Instantiate (pairPref, pairGrid.transform) as GameObject;
+					GameObject tempObj = Instantiate (pairPref, pairGrid.transform);
 
 					tempObj.GetComponent<Each03Pair> ().AssignStart (tempVocab, tempIsJap);
 				}
@@ -151,9 +151,9 @@ public class Game03Manager : MonoBehaviour {
 				}
 
 				if (i < pairGrid.transform.childCount) {
-					pairGrid.transform.GetChild (i).GetComponent<Each03Pair> ().AssignStart (tempWord, tempIsJap);;
+					pairGrid.transform.GetChild (i).GetComponent<Each03Pair> ().AssignStart (tempWord, tempIsJap);
 				} else {
-					GameObject tempObj = Instantiate (pairPref, pairGrid.transform) as GameObject;
+					GameObject tempObj = Instantiate (pairPref, pairGrid.transform);
 
 					tempObj.GetComponent<Each03Pair> ().AssignStart (tempWord, tempIsJap);
 				}
