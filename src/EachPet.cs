@@ -25,7 +25,7 @@ public class EachPet : MonoBehaviour {
 	
 	public Data_Ans[] allAnsData;
 	
-	private bool tempBool;
+	private bool isVocab;
 	private dWord tempWord;
 	private dVocab tempVocab;
 	
@@ -83,18 +83,18 @@ public class EachPet : MonoBehaviour {
 		if(mPet.PET_TypeID <= 300){	// Q is word
 			tempWord = Word.GetWord(mPet.PET_lastQuestion);
 			mQuestionLb.text = tempWord.ENG;
-			tempBool = false;
+			isVocab = false;
 		}else{		// Q is vocab
 			tempVocab = Vocab.GetVocab(mPet.PET_lastQuestion);
 			mQuestionLb.text = tempVocab.Meaning_CHI;
-			tempBool = true;
+			isVocab = true;
 		}
 		AudioManager.share.playSoundOneShot("Sounds/btn_click2");
 		
 		allAnsData = Question.ConvertStringToAnswer(mPet.PET_lastAns);
 		
 		for(int i=0; i <eachAns.Length;i++){
-			eachAns[i].AssignStart(i, tempBool);
+			eachAns[i].AssignStart(i, isVocab);
 		}
 	}
 	
@@ -271,11 +271,11 @@ public class EachPet : MonoBehaviour {
 	
 	private void UpdatePet_byAsk(string _question, string _ans){	
 		
-		var tempUntypedArray = mPet.PET_QuestionRecord;		// for some reason, PET_QuestionRecord cannot assign as a List
+		var questionRecord = mPet.PET_QuestionRecord;		// for some reason, PET_QuestionRecord cannot assign as a List
 		
 		List<string> templist;		
-		if(tempUntypedArray != null){									// if the question record is not first time, otherwise first time will generate NullException
-			templist = new List<string>(tempUntypedArray);		// convert to List<string>
+		if(questionRecord != null){									// if the question record is not first time, otherwise first time will generate NullException
+			templist = new List<string>(questionRecord);		// convert to List<string>
 		}else{
 			templist = new List<string>();
 		}
