@@ -71,7 +71,7 @@ public class EachShopItem : MonoBehaviour {
 		}
 		
 		VELNOLOR_PopUpPanel.Share.XCustomYesNo("確認購買", "你已擁有了牠了，仍要確定購買[" + mShopItem.SHP_ItemName + mShopItem.SHP_TypeName+ "]嗎？", new EventDelegate(()=>{
-			if(this.AddItem() && mShopItem.SHP_ItemType == 1){
+			if(AddItem() && mShopItem.SHP_ItemType == 1){
 				mDisableObj.SetActive(true);
 			}
 		}));
@@ -79,7 +79,7 @@ public class EachShopItem : MonoBehaviour {
 	
 	public void ClickSelf(){
 		VELNOLOR_PopUpPanel.Share.XCustomYesNo("確認購買", "是否確定購買[" + mShopItem.SHP_ItemName + mShopItem.SHP_TypeName+ "]？", new EventDelegate(()=>{
-			if(this.AddItem() && mShopItem.SHP_ItemType == 1){
+			if(AddItem() && mShopItem.SHP_ItemType == 1){
 				mDisableObj.SetActive(true);
 			}
 		}));
@@ -104,27 +104,17 @@ public class EachShopItem : MonoBehaviour {
 		}else if(mShopItem.SHP_ItemType == 2){
 			
 			if(mShopItem.SHP_WordType == 1 || mShopItem.SHP_WordType == 2){
-				Data_Item temp;
 				dWord targetObj = Word.GetWord(mShopItem.SHP_ID);
 				System.Collections.Generic.List<dWord> sameColWord =Word.GetSameColumn(targetObj.Column);	// get same column word
 				bool isHiraWord = Word.isHira(mShopItem.SHP_ID);
 				for(int i=0; i < sameColWord.Count; i++){
-					temp = new Data_Item();
-					temp.ITM_Word = isHiraWord? sameColWord[i].JAP_H: sameColWord[i].JAP_K;
-					temp.ITM_Count = 1;
-				
-					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count, true);
+					PlayerInfo.Share.UpdateItem(isHiraWord? sameColWord[i].JAP_H: sameColWord[i].JAP_K, 1, true);
 				}
 			}else{					// get same vocab, with the same type, difficulty
-				Data_Item temp;
 				dVocab targetObj = Vocab.GetVocab(mShopItem.SHP_ID);
-				System.Collections.Generic.List<dVocab> sameColWord = Vocab.GetSameType(targetObj.TypeNum, 0);
-				for(int i=0; i < sameColWord.Count; i++){
-					temp = new Data_Item();
-					temp.ITM_Word = sameColWord[i].JAP;		// the vocab  jap string always only have 1 -> no need to check if hira or kata
-					temp.ITM_Count = 1;
-				
-					PlayerInfo.Share.UpdateItem(temp.ITM_Word, temp.ITM_Count, true);
+				System.Collections.Generic.List<dVocab> sameTypeVocab = Vocab.GetSameType(targetObj.TypeNum, 0);
+				for(int i=0; i < sameTypeVocab.Count; i++){
+					PlayerInfo.Share.UpdateItem(sameTypeVocab[i].JAP, 1, true);		// the vocab  jap string always only have 1 -> no need to check if hira or kata
 				}
 			}
 		}else if(mShopItem.SHP_ItemType == 3){
