@@ -163,9 +163,7 @@ public class Question : MonoBehaviour {
 			strAns = ConvertAnswerToString(tempAnsSet);
 		}
 
-		string tempQuestion = rightAns + "~" + strAns;
-
-		return tempQuestion;
+		return rightAns + "~" + strAns;
 	}
 	public static Data_Ans[] ConvertStringToAnswer(string _ans){
 		string[] tempAns = _ans.Split(',');
@@ -351,9 +349,7 @@ public class Question : MonoBehaviour {
 				tempStr [i] = tempS;
 			}
 		}
-		_list = new List<string> (tempStr);
-
-		return _list;
+		return new List<string> (tempStr);
 	}
 	public static List<dWord> RandomOrder(List<dWord> _list){
 		dWord[] tempWord = _list.ToArray ();
@@ -368,9 +364,7 @@ public class Question : MonoBehaviour {
 				tempWord [i] = tempW;
 			}
 		}
-		_list = new List<dWord> (tempWord);
-
-		return _list;
+		return new List<dWord> (tempWord);
 	}
 	public static List<dVocab> RandomOrder(List<dVocab> _list){
 		dVocab[] tempVocab = _list.ToArray ();
@@ -385,9 +379,7 @@ public class Question : MonoBehaviour {
 				tempVocab [i] = tempV;
 			}
 		}
-		_list = new List<dVocab> (tempVocab);
-		
-		return _list;
+		return new List<dVocab> (tempVocab);
 	}
 
 
