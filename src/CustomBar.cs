@@ -235,8 +235,7 @@ public class CustomBar : MonoBehaviour {
             nxtLv++;
             exp += LevelCurve(nxtLv);
         }
-        int value = exp - LevelCurve(nxtLv);
-        return value;
+        return exp - LevelCurve(nxtLv);
     }
 
     /// <summary>
