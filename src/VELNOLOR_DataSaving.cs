@@ -29,10 +29,9 @@ public class VELNOLOR_DataSaving : MonoBehaviour {
 	{
 		if (File.Exists(DataPathManager.persistentDataPath + DataPathCenter.file_PlayerInfo))
 		{
-			en_Data_PlayerInfo enPlayerData = new en_Data_PlayerInfo();
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(DataPathManager.persistentDataPath + DataPathCenter.file_PlayerInfo, FileMode.Open);
-			enPlayerData = (en_Data_PlayerInfo)bf.Deserialize(file);
+			en_Data_PlayerInfo enPlayerData = (en_Data_PlayerInfo)bf.Deserialize(file);
 			file.Close();
 
 			byte[] _PlayerInfoData = Convert.FromBase64String(Crypt.Decrypt(enPlayerData.en_PlayerInfo_Str));
@@ -110,10 +109,9 @@ public class VELNOLOR_DataSaving : MonoBehaviour {
 	{
 		if (File.Exists(DataPathManager.persistentDataPath + DataPathCenter.file_Item))
 		{
-			en_Data_Item _enItem = new en_Data_Item();
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(DataPathManager.persistentDataPath + DataPathCenter.file_Item, FileMode.Open);
-			_enItem = (en_Data_Item)bf.Deserialize(file);
+			en_Data_Item _enItem = (en_Data_Item)bf.Deserialize(file);
 			file.Close();
 
 			byte[] bytes = Convert.FromBase64String(Crypt.Decrypt(_enItem.en_Item_Str));
@@ -178,10 +176,9 @@ public class VELNOLOR_DataSaving : MonoBehaviour {
 	{
 		if (File.Exists(DataPathManager.persistentDataPath + DataPathCenter.file_Illustrator))
 		{
-			en_Data_Illustrator _enIllustrator = new en_Data_Illustrator();
 			BinaryFormatter bf = new BinaryFormatter();
 			FileStream file = File.Open(DataPathManager.persistentDataPath + DataPathCenter.file_Illustrator, FileMode.Open);
-			_enIllustrator = (en_Data_Illustrator)bf.Deserialize(file);
+			en_Data_Illustrator _enIllustrator = (en_Data_Illustrator)bf.Deserialize(file);
 			file.Close();
 			
 			byte[] bytes = Convert.FromBase64String(Crypt.Decrypt(_enIllustrator.en_Illustrator_Str));
