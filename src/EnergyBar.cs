@@ -26,7 +26,7 @@ public class EnergyBar : MonoBehaviour {
 		if(mNoEnergyTime == DateTime.MinValue || DateTime.Now >= mNoEnergyTime){			// means first time load
 			mBar.value = 0;
 		}else{
-			mBar.value = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / (float)statisfyHour));
+			mBar.value = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / statisfyHour));
 		}
 	}
 	
@@ -38,14 +38,14 @@ public class EnergyBar : MonoBehaviour {
 			mNoEnergyTime = DateTime.Now;
 		}
 		
-		oriBarValue = mBar.value = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / (float)statisfyHour));
+		oriBarValue = mBar.value = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / statisfyHour));
 		
 		mNoEnergyTime = mNoEnergyTime.AddHours(_addHours);
 		if(mNoEnergyTime > DateTime.Now.AddHours(GameDataTable.NoEnergyHour)){
 			mNoEnergyTime = DateTime.Now.AddHours(GameDataTable.NoEnergyHour);
 		}
 		
-		tarBarValue = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / (float)statisfyHour));
+		tarBarValue = Mathf.Clamp01((float)((mNoEnergyTime - DateTime.Now).TotalHours / statisfyHour));
 		
 		aniTime = 0;
 		isAnimating = true;

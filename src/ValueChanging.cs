@@ -21,7 +21,7 @@ public class ValueChanging : MonoBehaviour {
 	{
 		isChanging = false;
 		addedVal = 0;
-		currentVal = (float)_currentVal;
+		currentVal = _currentVal;
 		valueLb.text = ((int)currentVal).ToString();
 	}
 	
@@ -35,7 +35,7 @@ public class ValueChanging : MonoBehaviour {
 		
 		
 		time = 0;
-		addedVal += (float)_addedVal;
+		addedVal += _addedVal;
 		startVal = currentVal;
 		finalTarVal = currentVal + addedVal;
 		
