@@ -94,7 +94,7 @@ public static class HomeScene
 		pet.AnsObj = Obj("Answers", petObj);
 		Stages(pet.AnsObj, -300, -330, -360);
 		pet.AnsTrans = pet.AnsObj.transform;
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < GameDataTable.TotalPetChoice; i++)
 		{
 			EachAnsBtn ans = Add<EachAnsBtn>("Answer" + (i + 1), pet.AnsObj, -330 + i * 220);
 			Clickable(ans.gameObject, ans.ClickAns);

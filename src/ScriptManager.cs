@@ -97,12 +97,12 @@ public class ScriptManager : MonoBehaviour {
 		for (int i=0;i<GameDataTable.Share.WordData.Length;i++) {
 			_newItem = new Data_Item();
 			_newItem.ITM_Word = GameDataTable.Share.WordData[i].JAP_H;
-			_newItem.ITM_Count = 99;
+			_newItem.ITM_Count = GameDataTable.ItemMax;
 			PlayerInfo.Share.plyItem.Add(_newItem);
 
 			_newItem = new Data_Item();
 			_newItem.ITM_Word = GameDataTable.Share.WordData[i].JAP_K;
-			_newItem.ITM_Count = 99;
+			_newItem.ITM_Count = GameDataTable.ItemMax;
 			PlayerInfo.Share.plyItem.Add(_newItem);
 		}
 		VELNOLOR_DataSaving.Share.Save_ItemData();
