@@ -73,7 +73,7 @@ public class ShopManager : MonoBehaviour {
 	}
 
 	public void AssignStart () {
-		List<Data_ShopItem> _sptList = new List<Data_ShopItem>();
+		List<Data_ShopItem> _shopItemList = new List<Data_ShopItem>();
 		if (TapNum_ItemType == 1)
 		{
 			if (TapNum_WordType == 1)
@@ -81,7 +81,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 2 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 1)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 			else if (TapNum_WordType == 2)
@@ -89,7 +89,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 2 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 2)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 			else if (TapNum_WordType == 3)
@@ -97,7 +97,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 2 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 3)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 		}
@@ -108,7 +108,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 1 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 1)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 			else if (TapNum_WordType == 2)
@@ -116,7 +116,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 1 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 2)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 			else if (TapNum_WordType == 3)
@@ -124,7 +124,7 @@ public class ShopManager : MonoBehaviour {
 				for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 				{
 					if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 1 && GameDataTable.Share.ShopItemData[i].SHP_WordType == 3)
-						_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+						_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 				}
 			}
 		}
@@ -133,11 +133,11 @@ public class ShopManager : MonoBehaviour {
 			for (int i=0;i<GameDataTable.Share.ShopItemData.Length;i++)
 			{
 				if (GameDataTable.Share.ShopItemData[i].SHP_ItemType == 3)
-					_sptList.Add(GameDataTable.Share.ShopItemData[i]);
+					_shopItemList.Add(GameDataTable.Share.ShopItemData[i]);
 			}
 		}
 
-		for (int i=0;i<_sptList.Count;i++)
+		for (int i=0;i<_shopItemList.Count;i++)
 		{
 			if (i >= scrollGrid.transform.childCount)
 			{
@@ -147,10 +147,10 @@ public class ShopManager : MonoBehaviour {
 
 		for (int i=0;i<scrollGrid.transform.childCount;i++)
 		{
-			if (i < _sptList.Count)
+			if (i < _shopItemList.Count)
 			{
 				scrollGrid.transform.GetChild(i).gameObject.SetActive(true);
-				scrollGrid.transform.GetChild(i).GetComponent<EachShopItem>().AssignStart(_sptList[i]);
+				scrollGrid.transform.GetChild(i).GetComponent<EachShopItem>().AssignStart(_shopItemList[i]);
 			}
 			else
 			{
