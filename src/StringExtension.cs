@@ -253,8 +253,7 @@ public static class StringExtension
         using (System.Security.Cryptography.MD5 md5Hash = System.Security.Cryptography.MD5.Create())
         {
             byte[] data = Encoding.UTF8.GetBytes(str);
-            var md5Provider = new System.Security.Cryptography.MD5CryptoServiceProvider();
-            byte[] bytes = md5Provider.ComputeHash(data);
+            byte[] bytes = md5Hash.ComputeHash(data);
 
             StringBuilder builder = new StringBuilder();
             for (int i = 0; i < bytes.Length; i++)
