@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Audio;
 using Xunit;
 
-// Job 15: music, effects and their cache, volumes, and SystemPlaySound's triggers.
+// Music, effects and their cache, volumes, and SystemPlaySound's triggers.
 public class AudioTests
 {
 	static AudioMixer Mixer(Session s)

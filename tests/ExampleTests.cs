@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 17: the NGUI example components in the examples' scene.
+// The NGUI example components in the examples' scene.
 public class ExampleTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11-14 through the game scenes, loaded beside Home by the game select's confirm.
+// The three games and their end panel through the game scenes, loaded beside Home by the game select's confirm.
 public class GameTests
 {
 	static string Play(Session s, string game, params string[] picks)

@@ -4,7 +4,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Job 18: the helpers that callers use.
+// The helpers that callers use.
 public class HelperTests
 {
 	enum Shade { Light, Dark }

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-10 and 16 through the Home and VELNOLOR scenes as the start builds them.
+// The start, the save, Home's panels and the editor's menus through the Home and VELNOLOR scenes as the start builds them.
 public class HomeTests
 {
 	static Data_Pet FirstPet { get { return PlayerInfo.Share.plyPetInfo[0]; } }

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules that feeding (job 6) and the pet's status (job 5) rest on, without a scene.
+// The rules that feeding and the pet's status rest on, without a scene.
 public class RuleTests : IDisposable
 {
 	public RuleTests()
