@@ -170,8 +170,8 @@ public class PlayerInfo : MonoBehaviour {
 }
 
 public enum PetType {
-	Penguin = 1,
-	Rabbit = 2,
+	Rabbit = 1,
+	Penguin = 2,
 	PolarBear = 3,
 }
 
