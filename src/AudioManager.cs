@@ -71,14 +71,14 @@ public class AudioManager : MonoBehaviour
         // do not exist yet. They are applied again once the prefab has loaded.
         enableBGM(PlayerPrefs.GetFloat("BGM", 1f));
         enableSound(PlayerPrefs.GetFloat("Sound", 1f));
-        SceneManager.activeSceneChanged += OnSceneLoaded;
+        SceneManager.activeSceneChanged += OnActiveSceneChanged;
     }
 
 		void OnDisable()
 		{
         // This also runs when a failed prefab load sets enabled to false. From then on, scene
         // changes no longer clear AudioRecord.
-        SceneManager.activeSceneChanged -= OnSceneLoaded;
+        SceneManager.activeSceneChanged -= OnActiveSceneChanged;
 		}
 
     void LoadSoundPlayObject()
@@ -406,7 +406,7 @@ public class AudioManager : MonoBehaviour
     /// <summary>
     /// シーン遷移時に発生するイベント
     /// </summary>
-    void OnSceneLoaded(Scene previous, Scene current)
+    void OnActiveSceneChanged(Scene previous, Scene current)
     {
         // Time.timeSinceLevelLoad restarts in the new scene, so the timestamps from the previous
         // scene are dropped.
