@@ -97,7 +97,7 @@ public class Crypt : MonoBehaviour
 
     public static string Decrypt(string _dInput)
     {
-        byte[] toEncryptArray = Convert.FromBase64String(_dInput);
+        byte[] toDecryptArray = Convert.FromBase64String(_dInput);
         MD5CryptoServiceProvider hashmd5 = new MD5CryptoServiceProvider();
         byte[] keyArray = hashmd5.ComputeHash(UTF8Encoding.UTF8.GetBytes(hash));
         hashmd5.Clear();
@@ -110,7 +110,7 @@ public class Crypt : MonoBehaviour
         using (tdes)
         {
             ICryptoTransform cTransform = tdes.CreateDecryptor();
-            byte[] resArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+            byte[] resArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
             return UTF8Encoding.UTF8.GetString(resArray);
         }
     }
