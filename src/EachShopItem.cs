@@ -92,13 +92,13 @@ public class EachShopItem : MonoBehaviour {
 		}
 		
 		if(mShopItem.SHP_ItemType == 1){
-			Info_Pet compareObj = GameDataTable.Share.GetPetInfo(int.Parse(mShopItem.SHP_ID));
+			Info_Pet petInfo = GameDataTable.Share.GetPetInfo(int.Parse(mShopItem.SHP_ID));
 						
-			if(compareObj.IPET_Type == 1){
+			if(petInfo.IPET_Type == 1){
 				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord + mShopItem.SHP_SptWord +"小白兔");
-			}else if(compareObj.IPET_Type == 2){
+			}else if(petInfo.IPET_Type == 2){
 				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord + mShopItem.SHP_SptWord+"小企鵝");
-			}else if(compareObj.IPET_Type == 3){
+			}else if(petInfo.IPET_Type == 3){
 				PlayerInfo.Share.AddPet(int.Parse(mShopItem.SHP_ID), mShopItem.SHP_SptWord + mShopItem.SHP_SptWord +"北極熊");
 			}
 		}else if(mShopItem.SHP_ItemType == 2){
